@@ -128,14 +128,14 @@ public class MenuVisualizer : MonoBehaviour {
 		menu.GetComponent<FileBrowser>().enabled = false;
 		menu.enabled = false;
 		progress.enabled = true;
-		progress.GetComponent<ShopJSONParser> ().enabled = true;
+		progress.GetComponent<ProgressVisualiser> ().enabled = true;
 	}
 
 	public void BackToMenu(){
 		menu.enabled = true;
 		menu.GetComponent<FileBrowser>().enabled = true;
 		settings.enabled = false;
-		progress.GetComponent<ShopJSONParser> ().enabled = false;
+		progress.GetComponent<ProgressVisualiser> ().enabled = false;
 		progress.enabled = false;
 		credits.enabled = false;
 	}
