@@ -72,6 +72,11 @@ public class ProgressVisualiser : MonoBehaviour {
 			} else {
 				GUI.color = Color.white;
 			}
+			// Pressing an entry stores it as the category's choice and has Update preview it.
+			if (GUI.Button (new Rect (px, initPosition * heightScaling, scWidth * widthScaling, 40 * heightScaling), currentList [i].name)) {
+				currentChoice [currentChoiceId] = i;
+				chosenObject = currentList [i];
+			}
 		}
 		GUI.EndScrollView ();
 	}

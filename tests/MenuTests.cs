@@ -84,4 +84,21 @@ public class MenuTests : GameTest
         Assert.NotNull(GameObject.FindWithTag("Player"));
         Assert.Null(GameObject.Find("Menu"));
     }
+
+    [Fact]
+    public void ProgressChoiceIsPreviewedSavedAndUsedByTheRound()
+    {
+        StartGame();
+        Host.Press("MenuVisualizer", "progressMenu");
+        Host.Press("ProgressVisualiser", "changeCategory", "edges");
+        Host.Frames(1);
+        Host.Tap(420, 270);
+        Host.Frames(2);
+        Assert.EndsWith("RGB(1.00, 0.00, 0.00)", Screen("Button \"Slab\"")[0]);
+        Assert.NotNull(GameObject.Find("Slab(Clone)"));
+        Host.Press("MenuVisualizer", "BackToMenu");
+        Host.Press("MenuVisualizer", "NextLevel");
+        Host.Frames(2);
+        Assert.Equal(0.5f, Find<EdgeMovingScript>("1/20/0").heightOffset);
+    }
 }
