@@ -162,9 +162,7 @@ public class MenuVisualizer : MonoBehaviour {
 		float[] settings = GameObject.Find ("Savepoint").GetComponent<SaveScript>().getSettings();
 			for (int i = 0; i < settings.Length; i++)
 		{
-			// This key format is i followed by "0settings", for example "00settings" and
-			// "10settings".
-			PlayerPrefs.SetFloat(i+"0settings", settings[i]);
+			PlayerPrefs.SetFloat(i+"settings", settings[i]);
 		}
 		PlayerPrefs.Save();
 		Application.Quit ();

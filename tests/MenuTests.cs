@@ -69,6 +69,18 @@ public class MenuTests : GameTest
     }
 
     [Fact]
+    public void QuitGameSavesTheSettingsAndQuits()
+    {
+        StartGame();
+        Host.Press("MenuVisualizer", "LowSettings");
+        Host.Press("MenuVisualizer", "QuitGame");
+        Assert.True(Host.quit);
+        Host.Reset();
+        StartGame();
+        Assert.Equal(0, Save.getSettings()[5]);
+    }
+
+    [Fact]
     public void NextLevelStartsARoundFromTheMenu()
     {
         StartGame();
