@@ -11,6 +11,10 @@ public class Product {
 	public string location;
 	public float[] colour;
 
+	// XmlSerializer needs a parameterless constructor.
+	private Product(){
+	}
+
 	/// <summary>
 	/// The public properties assign the backing fields.
 	/// </summary>
