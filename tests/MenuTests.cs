@@ -1,10 +1,68 @@
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
+using UnityStandardAssets.ImageEffects;
 using Xunit;
 
 public class MenuTests : GameTest
 {
+    [Fact]
+    public void MenuStartsWithTheStoredSettingsApplied()
+    {
+        StartGame();
+        Assert.Equal(Color.red, Find<Text>("OnText").color);
+        Assert.True(Find<BloomAndFlares>("Main Camera").enabled);
+        Assert.All(Find<MenuVisualizer>("Main Camera").buttons, b => Assert.False(b.activeSelf));
+        Assert.False(Find<Text>("Loading").enabled);
+    }
+
+    [Fact]
+    public void LengthToRGBGivesTheSpectrumBands()
+    {
+        float[] heights = { 0, 0.2f, 0.3f, 0.4f, 0.5f, 0.6f, 0.8f, 1.5f };
+        string[] colours = { "RGB(1.00, 0.00, 1.00)", "RGB(0.00, 0.40, 1.00)", "RGB(0.00, 1.00, 0.50)", "RGB(0.43, 1.00, 0.00)",
+            "RGB(1.00, 1.00, 0.00)", "RGB(1.00, 0.38, 0.00)", "RGB(1.00, 0.00, 0.00)", "RGB(1.00, 0.00, 0.00)" };
+        foreach (System.Type type in new[] { typeof(MenuVisualizer), typeof(AudioVisualizer) })
+        {
+            MethodInfo lengthToRGB = type.GetMethod("LengthToRGB", BindingFlags.NonPublic | BindingFlags.Instance);
+            object visualizer = System.Activator.CreateInstance(type);
+            Assert.Equal(colours, heights.Select(h => lengthToRGB.Invoke(visualizer, new object[] { h, 1f }).ToString()));
+        }
+    }
+
+    [Fact]
+    public void MenuScreensSwitch()
+    {
+        StartGame();
+        Host.Press("MenuVisualizer", "SettingsMenu");
+        Host.Frames(1);
+        Assert.Equal(new[] { "Canvas Settings" }, Screen("Canvas"));
+        Assert.Empty(Screen("Button"));
+        Host.Press("MenuVisualizer", "BackToMenu");
+        Host.Frames(1);
+        Assert.Equal(new[] { "Canvas Menu" }, Screen("Canvas"));
+        Assert.NotEmpty(Screen("Button"));
+        Host.Press("MenuVisualizer", "progressMenu");
+        Host.Frames(1);
+        Assert.Equal(new[] { "Canvas Progress" }, Screen("Canvas"));
+        Assert.Equal(new[] { "Ball", "Diamond" }, Screen("Button").Select(l => l.Split('"')[1]));
+        Host.Press("MenuVisualizer", "BackToMenu");
+        Host.Press("MenuVisualizer", "CreditsMenu");
+        Host.Frames(1);
+        Assert.Equal(new[] { "Canvas Credits" }, Screen("Canvas"));
+    }
+
+    [Fact]
+    public void CreditsLinksOpenTheirAddresses()
+    {
+        StartGame();
+        Host.Press("MenuVisualizer", "openpsilURL");
+        Host.Press("MenuVisualizer", "MusicURL");
+        Host.Press("MenuVisualizer", "CreatorURL");
+        Assert.Equal(new[] { "https://partner.example/en/", "http://www.youtube.com/watch?v=UQ4-X-YOi9s/", "http://composer.example/" }, Host.urls);
+    }
+
     [Fact]
     public void ChosenSongsToneLiftsItsBar()
     {
@@ -69,9 +127,14 @@ public class MenuTests : GameTest
     }
 
     [Fact]
-    public void QuitGameSavesTheSettingsAndQuits()
+    public void QuitDialogOpensOnEscapeAndQuitGameSavesTheSettings()
     {
         StartGame();
+        Host.KeyDown(KeyCode.Escape);
+        Host.Frames(1);
+        Assert.True(Find<Canvas>("Quit").enabled);
+        Host.Press("MenuVisualizer", "dontQuit");
+        Assert.False(Find<Canvas>("Quit").enabled);
         Host.Press("MenuVisualizer", "LowSettings");
         Host.Press("MenuVisualizer", "QuitGame");
         Assert.True(Host.quit);
