@@ -41,6 +41,8 @@ public abstract class GameTest : IDisposable
 
     protected static SaveScript Save => GameObject.Find("Savepoint").GetComponent<SaveScript>();
     protected static T Find<T>(string name) => GameObject.Find(name).GetComponent<T>();
+    /// <summary>The heights of the bottom row, named "1/20/0" to "20/20/0" in the menu and in the round.</summary>
+    protected static float[] BottomHeights() => Enumerable.Range(1, 20).Select(i => GameObject.Find(i + "/20/0").transform.localScale.y).ToArray();
     protected static string[] Screen(string kind) => Host.Describe().Split('\n').Where(l => l.StartsWith(kind)).ToArray();
 
     /// <summary>Writes a mono 16-bit WAV sine tone.</summary>

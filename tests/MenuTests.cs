@@ -71,7 +71,7 @@ public class MenuTests : GameTest
         Save.UpdateValues("tone", "file://" + song.Replace(" ", "%20"), "2000", "1");
         Find<playSongWhenChosen>("Main Camera").changeSong();
         Host.Frames(40);
-        float[] heights = Enumerable.Range(1, 20).Select(i => GameObject.Find(i + "/20/0").transform.localScale.y).ToArray();
+        float[] heights = BottomHeights();
         Assert.Equal(10, System.Array.IndexOf(heights, heights.Max()));
         Assert.True(heights[10] > 10 * heights[5]);
     }

@@ -58,7 +58,7 @@ public class RoundTests : GameTest
         PlayerPrefs.SetFloat("2settings", 1);
         StartRound(Tone("tone.wav", 4, 8000, 10 * 8000 / 2048.0, 0.2));
         Host.Frames(30);
-        float[] heights = Enumerable.Range(1, 20).Select(i => GameObject.Find(i + "/20/0").transform.localScale.y).ToArray();
+        float[] heights = BottomHeights();
         Assert.Equal(10, System.Array.IndexOf(heights, heights.Max()));
 
         AudioVisualizer visualizer = Find<AudioVisualizer>("Main Camera");
