@@ -144,7 +144,7 @@ public class FileBrowser : MonoBehaviour
             if (int.Parse(songLengths[i]) < 41000 || int.Parse(songLengths[i]) > 600000 || !(titles[i].ToLower()).Contains(searchBoxText.ToLower())) continue;
             //Only displaying songs that can actually be played
 
-            if (((scrollPosition.y + 20 + 50 * heightScaling * 10) > (((iterations - 20) / 55 * 55) + 20)) && ((scrollPosition.y - 300) < ((iterations - 20) / 55 * heightScaling * 55) + 20))
+            if (((scrollPosition.y + 20 + 50 * heightScaling * 10) > (((iterations - 20) / 55 * heightScaling * 55) + 20)) && ((scrollPosition.y - 300) < ((iterations - 20) / 55 * heightScaling * 55) + 20))
             { //Display only those songs which are in sight in the box. Otherwise would have possibly thousands of buttons drawn at once.
                 if (i == currentChoice)     //Indicating the chosen discerningly
                 {
@@ -203,7 +203,7 @@ public class FileBrowser : MonoBehaviour
                 case TouchPhase.Began:
                     break;
                 case TouchPhase.Moved:
-                    scrollPosition = new Vector2(scrollPosition.x, Mathf.Clamp((scrollPosition.y + touch2.deltaPosition.y * ScrollingSpeed), 0, (NumberOfObjects + 1) * 50 * heightScaling));  //Scrolling the list up and down
+                    scrollPosition = new Vector2(scrollPosition.x, Mathf.Clamp((scrollPosition.y + touch2.deltaPosition.y * ScrollingSpeed), 0, (NumberOfObjects + 4) * 55 * heightScaling));  //Scrolling the list up and down
                     break;
             }
         }

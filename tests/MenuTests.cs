@@ -106,6 +106,19 @@ public class MenuTests : GameTest
         Assert.Equal(215 - 30, Top(Screen("Button").First()));
     }
 
+    [Fact]
+    public void TouchScrollingReachesTheBuiltInSongBelowALongList()
+    {
+        for (int i = 0; i < 60; i++) Tone("music/" + i + ".wav", 42, 100, 10);
+        System.Environment.SetEnvironmentVariable("PHONE_MUSIC", folder + "/music");
+        StartGame();
+        Host.Touch(TouchPhase.Began, 400, 300);
+        Host.Frames(1);
+        Host.Touch(TouchPhase.Moved, 400, 2000);
+        Host.Frames(1);
+        Assert.InRange(Top(Screen("Button").Last()), 150, 400);
+    }
+
     static float Top(string line) => float.Parse(line.Split('(')[1].Split(", ")[1]);
 
     [Fact]

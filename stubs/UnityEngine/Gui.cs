@@ -64,8 +64,11 @@ namespace UnityEngine
             return hit;
         }
 
+        /// <summary>As in the engine, the scroll position is held between 0 and the contents' size less the view's.</summary>
         public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
         {
+            scrollPosition = new Vector2(Mathf.Clamp(scrollPosition.x, 0, Mathf.Max(viewRect.width - position.width, 0)),
+                Mathf.Clamp(scrollPosition.y, 0, Mathf.Max(viewRect.height - position.height, 0)));
             Record("ScrollView", position, "");
             views.Push((position, new Vector2(position.x - scrollPosition.x, position.y - scrollPosition.y)));
             return scrollPosition;
