@@ -38,7 +38,7 @@ public class AudioVisualizer : MonoBehaviour
 
     private float topCubePosition; //Mainly used in placement of the cube on the ceiling
 
-    private float verticalSizeY = 1f;   //Used in the growing of the cube, if 'stretching' = false
+    private float[,] verticalSizeY;   //Used in the growing of each cube, if 'stretching' = false
     private float leftEdge;    //Left edge of the camera
     private float rightEdge;   //right edge of the camera
 
@@ -77,6 +77,7 @@ public class AudioVisualizer : MonoBehaviour
         // degree field of view at distance 10 it comes to about 5.77.
         float cameraWidth = (distance * Mathf.Sin(cameraHalf * Mathf.Deg2Rad) / Mathf.Sin(otherSides * Mathf.Deg2Rad));  //With math, reading the width of the camera's view
         float newCameraWidth = 2 * cameraWidth + 2 * offSet;    //adding the offset to the width
+        numberOfObjects = (int)numberOfObjects;     //Whole cubes only: the loops, allCubes and the names below all use this count
         // The spacing is also the cube width that EdgeMovingScript sets, so the cubes touch edge
         // to edge across the widened view.
         gap = newCameraWidth / numberOfObjects;     //Assigning the gap between the cubes to have equal distance between them to one another
@@ -89,8 +90,6 @@ public class AudioVisualizer : MonoBehaviour
         stretching = prefab.GetComponent<EdgeMovingScript>().getBooleans()[1];      //Reading if stretching is on
 
 
-        // The float count is compared against an int counter, so a fractional value such as 20.5
-        // spawns 21 cubes while allCubes holds only 20.
         for (int i = 0; i < numberOfObjects; i++)   //Adding the amound of cubes in
         {
             mat.color = new Color(r, g, b);     //Giving the cube a material, and colours
@@ -131,6 +130,7 @@ public class AudioVisualizer : MonoBehaviour
         // with a top cube that has a different index. Neither array may be shorter than
         // numberOfObjects.
         allCubes = new GameObject[2, (int)numberOfObjects];
+        verticalSizeY = new float[2, (int)numberOfObjects];
         cubes1 = GameObject.FindGameObjectsWithTag("cube1");
         cubes2 = GameObject.FindGameObjectsWithTag("cube2");
 
@@ -138,6 +138,7 @@ public class AudioVisualizer : MonoBehaviour
         {
             allCubes[0, i] = cubes1[i];
             allCubes[1, i] = cubes2[i];
+            verticalSizeY[0, i] = verticalSizeY[1, i] = 1f;
         }
         update = GameObject.Find("Savepoint").GetComponent<SaveScript>().getSettings()[4];  //Reading the update-setting
 
@@ -208,24 +209,21 @@ public class AudioVisualizer : MonoBehaviour
                 }
                 else        //If you don't want the stretching, and just want the cube to grow from the edges.
                 {
-                    // One verticalSizeY is shared by every cube and both rows, so each call lerps
-                    // from the value the cube before it left behind.
-                    verticalSizeY = Mathf.Lerp(verticalSizeY, spectrum[i] * size, Time.fixedDeltaTime * update);    //Same as above
+                    verticalSizeY[j, i] = Mathf.Lerp(verticalSizeY[j, i], spectrum[i] * size, Time.fixedDeltaTime * update);    //Same as above
                     if (allCubes[j, i].name.Split("/".ToCharArray())[2] == "0")
                     {
-                        allCubes[j, i].transform.position = new Vector3(allCubes[j, i].transform.position.x, verticalSizeY - edgeHeightOffSet, 0);
+                        allCubes[j, i].transform.position = new Vector3(allCubes[j, i].transform.position.x, verticalSizeY[j, i] - edgeHeightOffSet, 0);
                     }
                     else
                     {
-                        allCubes[j, i].transform.position = new Vector3(allCubes[j, i].transform.position.x, topCubePosition + edgeHeightOffSet - verticalSizeY, 0);
+                        allCubes[j, i].transform.position = new Vector3(allCubes[j, i].transform.position.x, topCubePosition + edgeHeightOffSet - verticalSizeY[j, i], 0);
                     }
                 }
                 if (ChangeColour)   //If you chose to change colours
                 {
                     Renderer rend = allCubes[j, i].GetComponent<Renderer>();    //Switching the color according to the amplitude, by altering the Hue value in HSL
-                    // In this branch localScale never changes, so the colour follows the prefab
-                    // height and not the sound.
-                    rend.material.color = LengthToRGB(allCubes[j, i].transform.localScale.y, size / 5);
+                    // Without stretching the scale never changes, so the colour follows the grow value.
+                    rend.material.color = LengthToRGB(stretching ? allCubes[j, i].transform.localScale.y : verticalSizeY[j, i], size / 5);
                 }
 
                 // The same rnd is used for every cube in the tick, so a swap reverses all cubes

@@ -223,6 +223,7 @@ public class MenuVisualizer : MonoBehaviour {
 		// example, a 60° FOV at distance 10 gives about 5.77.
 		float height = distance * Mathf.Sin (halfFOV * Mathf.Deg2Rad) / Mathf.Sin (theta0 * Mathf.Deg2Rad);
 		float width = 2 * height + 2 * offSet;
+		numberOfObjects = (int)numberOfObjects;	//Whole bars only: the loops, allCubes and the names below all use this count
 		for(int i = 0; i < numberOfObjects; i++){
 			mat.color = new Color(r, g, b);
 			Vector3 newEntryPos = new Vector3 (-9 + i, 0, 0);

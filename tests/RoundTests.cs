@@ -76,6 +76,28 @@ public class RoundTests : GameTest
         float velocity = tall.GetComponent<Rigidbody>().velocity.x;
         Host.Frames(1);
         Assert.Equal(-velocity, tall.GetComponent<Rigidbody>().velocity.x);
+
+        // The "Slab" edges do not stretch: each cube rises by its own bin.
+        Host.Reset();
+        PlayerPrefs.SetInt("1choice", 1);
+        StartRound(Tone("tone.wav", 4, 8000, 10 * 8000 / 2048.0, 0.2));
+        Host.Frames(30);
+        float[] lifts = Enumerable.Range(1, 20).Select(i => GameObject.Find(i + "/20/0").transform.position.y).ToArray();
+        Assert.Equal(10, System.Array.IndexOf(lifts, lifts.Max()));
+    }
+
+    [Fact]
+    public void AFractionalCountGivesWholeRowsInTheMenuAndTheRound()
+    {
+        Scenes.Start();
+        Find<MenuVisualizer>("Main Camera").numberOfObjects = 20.5f;
+        Host.Frames(3);
+        Host.Press("MenuVisualizer", "NextLevel");
+        Host.Frames(1);
+        Find<AudioVisualizer>("Main Camera").numberOfObjects = 20.5f;
+        Host.Frames(5);
+        Assert.Empty(Host.errors);
+        Assert.Equal(20, GameObject.FindGameObjectsWithTag("cube1").Length);
     }
 
     [Fact]
