@@ -97,7 +97,7 @@ public class AudioVisualizer : MonoBehaviour
 
             Vector3 position = new Vector3(i * gap, 0, 0);  //Assigning a position to the bottom cubes
 
-            GameObject anObjectGroup = Instantiate(prefab, position, Quaternion.identity) as GameObject; //Spawning the bottom cubes
+            GameObject anObjectGroup = Instantiate(prefab, position, Quaternion.identity); //Spawning the bottom cubes
             anObjectGroup.tag = "cube1";
             // The name "index/count/side" is parsed again by EdgeMovingScript and by FixedUpdate,
             // so this format must stay identical in all three places.
@@ -118,7 +118,7 @@ public class AudioVisualizer : MonoBehaviour
             Vector3 position = new Vector3(i * gap, topCubePosition, 0);    //Now we are applying the height
 
 
-            GameObject anObjectGroup = Instantiate(prefab, position, Quaternion.Euler(0, 0, 180)) as GameObject;   //Spawning the top cubes
+            GameObject anObjectGroup = Instantiate(prefab, position, Quaternion.Euler(0, 0, 180));   //Spawning the top cubes
             anObjectGroup.tag = "cube2";
             anObjectGroup.gameObject.name = (i - 10 + 1) + "/" + numberOfObjects + "/" + 1; //Same as above, but '1' represents topcucbe
             EdgeMovingScript meScript = anObjectGroup.AddComponent<EdgeMovingScript>();

@@ -121,7 +121,6 @@ public class FileBrowser : MonoBehaviour
         int iterations = 10;    //Layout every time
         GUI.Label(new Rect(0, iterations * heightScaling, scWidth * widthScaling, 50 * heightScaling), "Your songs:");
         iterations = 65;    //Where do you want the songs to be after "your songs"
-        int i2 = 0;
         for (int i = 0; i < titles.Length; i++)  //Go through all songs
         {
             if (searchBoxText != temptext) //When you are writing in the search box to reset the scrolling

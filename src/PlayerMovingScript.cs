@@ -29,7 +29,7 @@ public class PlayerMovingScript : MonoBehaviour {
 		GameObject.Find ("Loading").GetComponent<Text>().enabled = false;
 		ownBody = gameObject.GetComponent<Rigidbody> ();
 		ownBody.angularVelocity = Random.insideUnitSphere * rotateSpeed;
-		float horzExtent, halfFOV, theta0, theta, distance;
+		float horzExtent, halfFOV, theta0, distance;
 		halfFOV = Camera.main.fieldOfView / 2;
 		theta0 = 90 - halfFOV;
 		Vector3 tempo = Camera.main.transform.position;

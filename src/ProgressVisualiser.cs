@@ -39,7 +39,7 @@ public class ProgressVisualiser : MonoBehaviour {
 		// is not spawned again.
 		if (chosenObject != null && instantiated == null) {
 			Vector3 distanceFromCenter = new Vector3 (divided.x * multi, divided.y * multi + Camera.main.gameObject.transform.position.y, 0);
-			instantiated = Instantiate (chosenObject, distanceFromCenter, Quaternion.identity) as GameObject;
+			instantiated = Instantiate (chosenObject, distanceFromCenter, Quaternion.identity);
 			chosenObject = instantiated;
 		} else if (instantiated != null && instantiated != chosenObject) {
 			Destroy (instantiated);
